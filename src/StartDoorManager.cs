@@ -35,7 +35,7 @@ public class StartDoorManager : MonoBehaviour
         darkImage.gameObject.SetActive(true);
         darkImage.DOFade(0, 1);                          // transition qui enleve les couleurs
         nbHit = 0;                                       // ne sert plus
-        gameTimeText.text = StaticData.GameTime.ToString();       // check le temps de jeu restant
+        gameTimeText.text = RunesManager.ConvertToTime(StaticData.GameTime, gameTimeText);       // check le temps de jeu restant
         openedDoorBox.SetActive(false);                          // base répond faux, permet de faire spawn le bouton plus tard
         openedDoorSprite.SetActive(false);                       // base répond faux, l'image s'affiche pas
         doorOpened = false;                                      // base répond faux
