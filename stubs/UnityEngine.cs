@@ -499,18 +499,7 @@ namespace UnityEngine
 
         private static List<MonoBehaviour> Behaviours()
         {
-            List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-            foreach (GameObject gameObject in Objects.ToArray())
-            {
-                foreach (Component component in gameObject.components)
-                {
-                    if (component is MonoBehaviour behaviour)
-                    {
-                        behaviours.Add(behaviour);
-                    }
-                }
-            }
-            return behaviours;
+            return Objects.ToArray().SelectMany(gameObject => gameObject.GetComponents<MonoBehaviour>()).ToList();
         }
 
         private static void Awake(MonoBehaviour behaviour)
