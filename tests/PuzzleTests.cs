@@ -3,7 +3,8 @@ using Xunit;
 
 public class PuzzleTests : Play
 {
-    private const string Dwarf = "StartBox SetActive false\nFightMenu SetActive true\nKeypad ResetCodeText\nKeypad AddNumber 3\nKeypad AddNumber 1\nKeypad AddNumber 4\nKeypad SendNumber Fights";
+    private static readonly string Dwarf = "StartBox SetActive false\nFightMenu SetActive true\n" + Code(314, "Fights");
+    private static readonly string Gauges472 = Times(4, "Gauge1 IncreaseFillNumber") + "\n" + Times(7, "Gauge2 IncreaseFillNumber") + "\n" + Times(2, "Gauge3 IncreaseFillNumber");
 
     [Fact]
     public void FightWonWhenEveryMainCellShowsItsSymbol()
@@ -116,7 +117,7 @@ public class PuzzleTests : Play
     {
         Start("MainScene");
         string seen = Type(Dwarf, "Baston ReturnToTitleScreen", "MachineMenu SetActive true", Code(8080, "Machine"), "HelpBox SetActive false",
-            Times(4, "Gauge1 IncreaseFillNumber"), Times(7, "Gauge2 IncreaseFillNumber"), Times(2, "Gauge3 IncreaseFillNumber"),
+            Gauges472,
             "GaugeDoor Activate", "look");
         Assert.Contains("[ZangdarDoor]", seen);
         Assert.Contains("Fill sprite GaugeFill fill 0.44\n  Number \"4\"", seen);
@@ -137,7 +138,7 @@ public class PuzzleTests : Play
     public void OgreRunRefusesTheDwarfCode()
     {
         Start("ZangdarDoor");
-        Type("HelpBox SetActive false", Times(4, "Gauge1 IncreaseFillNumber"), Times(7, "Gauge2 IncreaseFillNumber"), Times(2, "Gauge3 IncreaseFillNumber"));
+        Type("HelpBox SetActive false", Gauges472);
         float before = StaticData.GameTime;
         string seen = Type("GaugeDoor Activate", "look");
         Assert.InRange(before - StaticData.GameTime, 25, 25.1f);
