@@ -182,11 +182,11 @@ public class BaseMenuManager : MonoBehaviour
 
     /// <summary>
     /// Clamps at zero so a penalty alone never pushes the timer into overtime; for example 20
-    /// seconds minus 30 leaves 0.
+    /// seconds minus 30 leaves 0. In overtime the amount adds to it.
     /// </summary>
     public void DecreaseTime(int amount)
     {
-        if (StaticData.GameTime >= amount)
+        if (StaticData.GameTime >= amount || StaticData.GameTime < 0)
         {
             StaticData.GameTime -= amount;
         }

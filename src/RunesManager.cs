@@ -62,7 +62,7 @@ public class RunesManager : MonoBehaviour
         doOnce = false;
 
         //Update GlobalChrono
-        chronoText.text = ConvertToTime(StaticData.GameTime);
+        chronoText.text = ConvertToTime(StaticData.GameTime, chronoText);
 
         //openstart
         if(StaticData.runicHelpOpened == false)

@@ -72,7 +72,10 @@ public class StartDoorManager : MonoBehaviour
             gameTimeText.text = RunesManager.ConvertToTime(StaticData.GameTime, gameTimeText);  // affichage du temps revenant en troisième partie du mdp
         }
 
-        FindObjectOfType<SoundManager>().SoundReactivation();     // permet la musique dans la prochaine scène
+        if (!StaticData.NoSound)
+        {
+            FindObjectOfType<SoundManager>().SoundReactivation();     // permet la musique dans la prochaine scène
+        }
 
     }
 

@@ -117,7 +117,7 @@ public class ZangdarManager : MonoBehaviour
 
             if (!bastonHelpBox.activeSelf)                                // si la boite d'aide n'est pas active, ouvre le son des ambiances
             {
-                soundManager.soundAmbiances.mute = false;                 // on défini le son autorisé/boite d'aide fermée
+                soundManager.soundAmbiances.mute = StaticData.NoSound;    // on défini le son autorisé/boite d'aide fermée, sauf borne muette
             }
             else
             {

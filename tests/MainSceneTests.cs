@@ -41,6 +41,7 @@ public class MainSceneTests : Play
         Assert.Contains("Clock \"00:00\"", seen);
         seen = Type("Menu SwitchPausePlay", "wait 65", "look");
         Assert.Contains("Clock \"+01:05\" RGBA(0.800, 0.100, 0.100, 1.000)", seen);
+        Assert.Contains("Clock \"+01:15\"", Type("Menu DecreaseTime 10", "look"));
     }
 
     [Fact]
