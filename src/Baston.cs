@@ -256,9 +256,7 @@ public class Baston : MonoBehaviour
                 gameEnd = true;
                 WinBox.SetActive(true);
 
-                Button fightButtonButton;
-                fightButtonButton = fightButton.GetComponent<Button>();
-                fightButtonButton.interactable = false;
+                fightButton.GetComponent<Button>().interactable = false;
 
                 soundManager.MakeSoundWithButton(BASTON);
             }

@@ -247,10 +247,7 @@ public class RunesManager : MonoBehaviour
         //On met le raycast false dans l'activation button pour ne pas bouger pendant la scène
         activationButton.GetComponent<Image>().raycastTarget = false;
 
-        Button activationButtonButton;
-
-        activationButtonButton = activationButton.GetComponent<Button>();
-        activationButtonButton.interactable = false;
+        activationButton.GetComponent<Button>().interactable = false;
 
         box.SetActive(true);
     }
