@@ -32,7 +32,7 @@ public class Baston : MonoBehaviour
     [Header("Temps à retirer quand la fin de la phase est atteinte")]
     public float lostTime;
     bool doOnce;
-    bool doOnce2;
+    bool looseBoxClosing;
 
     public float visibilityPenaltyText;
 
@@ -145,7 +145,7 @@ public class Baston : MonoBehaviour
         }
         // After the penalty text has been visible long enough, the loose box is hidden once; the
         // scale tween to one is only a delay before deactivation.
-        if(visibilityPenaltyText <= 0 && doOnce2 == false)
+        if(visibilityPenaltyText <= 0 && looseBoxClosing == false)
         {
             if (looseBox.activeSelf == true)
             {
@@ -154,7 +154,7 @@ public class Baston : MonoBehaviour
                     looseBox.SetActive(false);
                 });
 
-                doOnce2 = true;
+                looseBoxClosing = true;
             }
             
         }

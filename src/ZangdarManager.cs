@@ -139,9 +139,9 @@ public class ZangdarManager : MonoBehaviour
     {
         int success = 0;                                                  // nombre de boutons justes
 
-        foreach (ZangdarFightButton buttons in fightButtons)
+        foreach (ZangdarFightButton button in fightButtons)
         {
-            if (buttons.correctHit)                                       // si le bouton est juste
+            if (button.correctHit)                                        // si le bouton est juste
             {
                 success += 1;                                             // on slectionne les bouton justes hit total
             }
@@ -149,9 +149,9 @@ public class ZangdarManager : MonoBehaviour
         // Every button must be correct. With an empty array, 0 equals 0 and this counts as a win.
         if (success == fightButtons.Length)                               // si success receptionné vaut 6 bouton
         {
-            foreach (ZangdarFightButton buttons in fightButtons)
+            foreach (ZangdarFightButton button in fightButtons)
             {
-                buttons.canMove = false;                                  // on gèle les deplacements
+                button.canMove = false;                                   // on gèle les deplacements
             }
             decreaseTime = false;                                         // on gèle le chrono
             win = true;                                                   // flag de victoire
